@@ -1,0 +1,49 @@
+using UnityEngine;
+namespace HappyGlass
+{
+ public class ConveyorItem : MonoBehaviour
+ {
+  public GameObject linePrefab;
+  public GameObject leftEdge;
+  public GameObject rightEdge;
+  private float speed = 0.5f;
+  /// <summary>
+  /// Requires the parent to carry a Conveyor. The segment drifts at 0.5 units per second,
+  /// independent of the belt's speed field.
+  /// </summary>
+  private void Update()
+  {
+   if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
+   {
+    base.transform.Translate(Vector2.left * Time.deltaTime * speed, Space.Self);
+   }
+   else if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
+   {
+    base.transform.Translate(Vector2.right * Time.deltaTime * speed, Space.Self);
+   }
+  }
+  /// <summary>
+  /// On touching an Edge-layer collider, the segment spawns a new one at the opposite edge and
+  /// destroys itself, so the belt pattern loops without end.
+  /// </summary>
+  private void OnTriggerEnter2D(Collider2D collision)
+  {
+   if (collision.gameObject.layer == LayerMask.NameToLayer("Edge"))
+   {
+    if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
+    {
+     GameObject gameObject = Object.Instantiate(linePrefab, base.transform.parent);
+     gameObject.transform.position = rightEdge.transform.position;
+     gameObject.SetActive(true);
+    }
+    else if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
+    {
+     GameObject gameObject2 = Object.Instantiate(linePrefab, base.transform.parent);
+     gameObject2.transform.position = leftEdge.transform.position;
+     gameObject2.SetActive(true);
+    }
+    Object.Destroy(base.gameObject);
+   }
+  }
+ }
+}
