@@ -1,4 +1,5 @@
 using UnityEngine;
+using HappyGlass.Five;
 using System;
 namespace HappyGlass
 {

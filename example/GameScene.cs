@@ -1,0 +1,6 @@
+public static class GameScene
+{
+    public static void Build()
+    {
+    }
+}

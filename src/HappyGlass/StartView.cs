@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace HappyGlass
+{
+    /// <summary>
+    /// The mode's start screen.
+    /// </summary>
+    public class StartView : MonoBehaviour
+    {
+    }
+}
