@@ -23,7 +23,7 @@ namespace HappyGlass
    {
     return true;
    }
-   if ((DateTime.Now - GetTimer(key)).Minutes > minutes)
+   if ((DateTime.Now - GetTimer(key)).TotalMinutes > minutes)
    {
     DeleteTimer(key);
     return true;

@@ -62,7 +62,7 @@ namespace HappyGlass
    {
     if (success)
     {
-     CoinData.Instance.currentCoinNum += coins[index];
+     StartCoroutine(PlayEffect(index));
     }
     else
     {

@@ -82,18 +82,16 @@ namespace HappyGlass
                 adButton.SetActive(rotationTimes < RotationMaxCount);
                 luckyButton.SetActive(rotationTimes < RotationMaxCount);
                 StartCoroutine(ShowGetRewardPanel(index));
-                // rotationTimes was already incremented above, so the "zd1" branch is never
-                // reached and the first spin reports "zd2".
-                if (rotationTimes == 0)
+                if (rotationTimes == 1)
                 {
                     //领取第一次幸运转盘时统计事件
                     TJGsa.Event(new TJGsa.Param { id = "zd1" });
-                }else if (rotationTimes == 1)
+                }else if (rotationTimes == 2)
                 {
                     //领取第二次幸运转盘时统计事件
                     TJGsa.Event(new TJGsa.Param { id = "zd2" });
                 }
-                else if (rotationTimes == 2)
+                else if (rotationTimes == 3)
                 {
                     //领取第三次幸运转盘时统计事件
                     TJGsa.Event(new TJGsa.Param { id = "zd3" });
