@@ -164,7 +164,7 @@ namespace UnityEngine
         private static string nextPayAnswer;
         private readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             this.className = className;
         }

@@ -263,7 +263,6 @@ namespace UnityEngine
 
     public enum Space
     {
-        World,
         Self
     }
 
