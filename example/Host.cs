@@ -14,7 +14,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-    public const float FrameTime = 0.02f;
+    private const float FrameTime = 0.02f;
 
     private delegate void LogLine(string line);
 
@@ -52,7 +52,7 @@ public static class Host
         PlayerPrefs.Save();
     }
 
-    public static void Wait(float seconds)
+    private static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
         {

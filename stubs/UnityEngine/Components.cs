@@ -201,13 +201,12 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         private float current;
-        public float minValue;
         public float maxValue = 1f;
 
         public float value
         {
             get { return current; }
-            set { current = Math.Min(maxValue, Math.Max(minValue, value)); }
+            set { current = Math.Min(maxValue, Math.Max(0, value)); }
         }
     }
 }
