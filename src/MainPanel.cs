@@ -541,7 +541,7 @@ public class MainPanel : BasePanel
 
 
         //蒙版变暗
-        if (!LevelMng.isTest && LevelMng.CurrentLevel >= LevelMng.levelObjs.Length)
+        if (!LevelMng.isTest && LevelMng.CurrentLevel > LevelMng.levelObjs.Length)
         {
             GameFCD.ScreenDarken(UIPanelType.ChapterPanel);
             return;

@@ -3,6 +3,11 @@
 /// </summary>
 public class PlayPanel : BasePanel
 {
+    private void OnEnable()
+    {
+        UpdateAudioActive();
+    }
+
     public void UpdateAudioActive()
     {
         GameFacade gameFcd = GameFacade.Instance;

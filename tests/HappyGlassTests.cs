@@ -230,7 +230,9 @@ public class HappyGlassTests
     {
         EnterGame(() =>
         {
+            // A 7-day card bought two days ago, as a purchase saves it.
             PlayerPrefs.SetInt("VipType", 7);
+            PlayerPrefs.SetString("StartTime", DateTime.Now.AddDays(-2).ToString());
             PlayerPrefs.SetInt("CoinNum", 10);
         });
         Do("click Canvas/VipBtn");
@@ -254,20 +256,20 @@ public class HappyGlassTests
         Do("click Canvas/Vip/Panel/Get");
         Assert.False(Shown("Canvas/Vip/Panel"));
         Assert.Equal(10, PlayerPrefs.GetInt("CoinNum"));
+        CoinData data = CoinData.Instance;
         PlayerPrefs.SetInt("VipType", 30);
+        data.StartTime = DateTime.Now.AddDays(-29);
         Do("click Canvas/VipBtn");
         Assert.Equal("X 180", Text("Canvas/Vip/Panel/Coin"));
 
-        CoinData data = CoinData.Instance;
         data.LastGetAwardTime = DateTime.Now.AddHours(-23);
         Assert.False(data.CanGetVipDailyAward);
         data.LastGetAwardTime = DateTime.Now.AddHours(-25);
         Assert.True(data.CanGetVipDailyAward);
-        data.StartTime = DateTime.Now.AddDays(-29);
-        data.CheckVipOver();
-        Assert.True(PlayerPrefs.HasKey("VipType"));
+        // Past its 30 days, the card is over when the panel opens.
         data.StartTime = DateTime.Now.AddDays(-31);
-        data.CheckVipOver();
+        Do("click Canvas/VipBtn");
+        Assert.Equal("X 100", Text("Canvas/Vip/Panel/Coin"));
         Assert.False(PlayerPrefs.HasKey("VipType"));
         Assert.False(PlayerPrefs.HasKey("LastGetAwardTime"));
     }

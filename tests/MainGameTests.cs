@@ -105,6 +105,8 @@ public class MainGameTests
         Do("click " + Main + "Bottom/SettingBtn");
         Assert.True(Shown(Main + "SettingPanel/AudioBtn/OffImg"));
         Assert.True(Shown(Main + "SettingPanel/MusicBtn/OffImg"));
+        Do("click " + Main + "PlayBtn", "click Canvas/GetBallAndCoinPanel/Panel/Btn", "wait 0.6");
+        Assert.False(Shown("Canvas/PlayPanel/AudioBtn/OnImg"));
     }
 
     [Fact]
@@ -290,14 +292,15 @@ public class MainGameTests
     [Fact]
     public void M11_PlayGoesThroughTheRewardPanelAndLoadsTheCurrentLevel()
     {
-        SameDay(() => PlayerPrefs.SetInt("CurrentLevel", 3));
+        // The last of the ten levels still loads.
+        SameDay(() => PlayerPrefs.SetInt("CurrentLevel", 10));
         Do("click " + Main + "PlayBtn");
         Assert.True(Shown("Canvas/GetBallAndCoinPanel/Panel"));
         Do("click Canvas/GetBallAndCoinPanel/Panel/Btn", "wait 0.6");
         Assert.False(Shown("Canvas/GetBallAndCoinPanel/Panel"));
         Assert.True(Shown("Canvas/PlayPanel"));
-        Assert.True(Shown("GameFacade/Level3(Clone)"));
-        Assert.Contains("analytics: level start level.3", Output);
+        Assert.True(Shown("GameFacade/Level10(Clone)"));
+        Assert.Contains("analytics: level start level.10", Output);
     }
 
     [Fact]

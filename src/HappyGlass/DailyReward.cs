@@ -19,6 +19,11 @@ namespace HappyGlass
   }
   public void ShowDailyRewardPanel()
   {
+   // An expired card is ended before the panel is set up; without a card there is no StartTime.
+   if (BelviniaHappyGlassHelp.HasKey("VipType"))
+   {
+    CoinData.Instance.CheckVipOver();
+   }
    TJGsa.Event(new TJGsa.Param
    {
     id = "Moon_card"
