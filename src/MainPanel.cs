@@ -646,8 +646,8 @@ public class MainPanel : BasePanel
     {
         Text tipTxt = redeemPanel.Find("Tip").GetComponent<Text>();
         tipTxt.text = tipcontent;
-        // Alpha is reset to 1 on every call, so a new tip is visible even if the previous fade was
-        // still running.
+        // The previous fade is killed and alpha reset to 1, so a new tip stays its full second.
+        tipTxt.DOKill();
         tipTxt.color = new Color(1, 1, 1, 1);
         tipTxt.gameObject.SetActive(true);
         tipTxt.DOFade(0, 1f).OnComplete(() =>
@@ -697,8 +697,8 @@ public class MainPanel : BasePanel
         else
         {
             //道具赠送大招金币数量本地记录
-            GameFCD.hintNum = num;
-            PlayerPrefs.SetInt("HINT", num);
+            GameFCD.hintNum += num;
+            PlayerPrefs.SetInt("HINT", GameFCD.hintNum);
             PlayerPrefs.Save();
         }
     }

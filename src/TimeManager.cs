@@ -153,7 +153,9 @@ public class TimeManager : MonoBehaviour {
             // ThemeTime is saved as "y-M-d H:m:s" by CreateTimer; Convert.ToDateTime parses it
             // using the current culture.
             DateTime targetTime = Convert.ToDateTime(themeTimer);
-            if (DateTime.Now.CompareTo(targetTime) < 0)
+            // A trial that ran out while away from this scene is taken up as well, so that it ends
+            // at once on this scene's label.
+            if (DateTime.Now.CompareTo(targetTime) < 0 || theIsTimer)
             {
                 theIsTimer = true;
                 TimeSpan dateDifference = targetTime - DateTime.Now;
@@ -174,7 +176,7 @@ public class TimeManager : MonoBehaviour {
         {
             string ballTimer = PlayerPrefs.GetString("BallTime");
             DateTime targetTime = Convert.ToDateTime(ballTimer);
-            if (DateTime.Now.CompareTo(targetTime) < 0)
+            if (DateTime.Now.CompareTo(targetTime) < 0 || ballIsTimer)
             {
                 ballIsTimer = true;
                 TimeSpan dateDifference = targetTime - DateTime.Now;

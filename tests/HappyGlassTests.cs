@@ -209,8 +209,8 @@ public class HappyGlassTests
     {
         EnterGame();
         LuckyRoll roll = Get<LuckyRoll>("Canvas/LuckyRoll");
-        string[] expected = { "25金币", "100金币", "1个提示", "50金币", "1个提示" };
-        double[] draws = { 0.2999, 0.30, 0.4999, 0.50, 0.9999 };
+        string[] expected = { "25金币", "100金币", "1个提示", "50金币", "1个提示", "25金币" };
+        double[] draws = { 0.2999, 0.30, 0.4999, 0.50, 0.9999, 1.0 };
         for (int i = 0; i < draws.Length; i++)
         {
             UnityEngine.Random.source = new Numbers(draws[i], 0.5);

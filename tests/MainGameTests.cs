@@ -143,7 +143,11 @@ public class MainGameTests
     [Fact]
     public void M5_RedeemCodesGiveCoinsOrHints()
     {
-        SameDay(() => PlayerPrefs.SetInt("CoinNum", 30));
+        SameDay(() =>
+        {
+            PlayerPrefs.SetInt("CoinNum", 30);
+            PlayerPrefs.SetInt("HINT", 2);
+        });
         Do("click " + Main + "Bottom/RedeemBtn");
         Assert.Equal("30", Text(Main + "RedeemPanel/CoinTxt"));
         Do("click " + Main + "RedeemPanel/Panel1/SubmitBtn");
@@ -163,7 +167,7 @@ public class MainGameTests
         Do("click " + Main + "Bottom/RedeemBtn", "type " + Main + "RedeemPanel/Panel1/InputField HINT3",
             "click " + Main + "RedeemPanel/Panel1/SubmitBtn");
         Assert.Equal("3", Text(Main + "RedeemPanel/Panel2/HintTxt"));
-        Assert.Equal(3, PlayerPrefs.GetInt("HINT"));
+        Assert.Equal(5, PlayerPrefs.GetInt("HINT"));
         Do("click " + Main + "RedeemPanel/Panel2/SureBtn", "click " + Main + "Bottom/RedeemBtn", "click " + Main + "RedeemPanel/Panel1/CloseBtn");
         Assert.False(Shown(Main + "RedeemPanel"));
     }
@@ -227,9 +231,10 @@ public class MainGameTests
         Assert.Equal(3, PlayerPrefs.GetInt("DailyDayNum"));
         Assert.True(Shown(Daily + "Day/Day3/mask"));
 
-        Do("click " + Daily + "Btn_Reward", "click " + Daily + "Day/Day4/bg", "wait 2");
+        Do("click " + Daily + "Btn_Reward", "click " + Daily + "Day/Day3/bg", "click " + Daily + "Day/Day4/bg", "wait 2");
         Assert.Contains("showToast(今日已领取)", Output);
         Assert.Equal(121, PlayerPrefs.GetInt("CoinNum"));
+        Assert.Equal(3, PlayerPrefs.GetInt("DailyDayNum"));
         Assert.False(Shown(Main + "Top/CoinTxt"));
         Do("click " + Daily + "BackBtn");
         Assert.False(Shown(Main + "DailyPanel"));
@@ -377,6 +382,16 @@ public class MainGameTests
         Assert.True(Host.Find(Themes + "Sky/SelectedImg").activeSelf);
         Assert.True(Host.Find(Themes + "Night/UsingImg").activeSelf);
         Assert.False(Host.Find(Themes + "Night/CoinImg").activeSelf);
+
+        // A trial that ends while the player is in the drawing mode ends on the return.
+        levelMng.SetPreviousTheme(1);
+        TimeManager.Instance.CreateTimer(item, Get<Text>(Themes + "Sky/timer"));
+        Do("click " + Main + "HappyGlassModeBtn", "click Canvas/GetCoinPanel/Panel/Btn", "wait 1");
+        PlayerPrefs.SetString("ThemeTime", DateTime.Now.AddSeconds(-1).ToString("yyyy-M-d H:m:s"));
+        Do("key Escape", "wait 1");
+        Assert.True(Host.Find(Themes + "Night/UsingImg").activeSelf);
+        Assert.False(Host.Find(Themes + "Sky/timer").activeSelf);
+        Assert.Equal(2, GameFacade.Instance.LevelMng.themeIndex);
     }
 
     [Fact]

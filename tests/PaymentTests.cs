@@ -28,14 +28,14 @@ public class PaymentTests
     }
 
     // Pays 6 for 600 coins; the device answers on the next frame, as answer says or unpaid.
-    private static bool? Pay(string answer = null)
+    private static bool? Pay(string answer = null, string amount = "6")
     {
         bool? paid = null;
         if (answer != null)
         {
             AndroidJavaObject.AnswerNextPay(answer);
         }
-        TJSDKBase.Instance.Pay("6", "600金币", "购买600金币", ok => paid = ok, null, null);
+        TJSDKBase.Instance.Pay(amount, "600金币", "购买600金币", ok => paid = ok, null, null);
         Assert.Null(paid);
         Do("wait 0.02");
         return paid;
@@ -83,11 +83,16 @@ public class PaymentTests
             new[] { "Papa", "pay(6.00, 600金币, 购买600金币)" },
             new[] { "Samsung", "pay(600, 600金币)" },
             new[] { "Migu", "pay(2, 6)" },
+            // 9.9 is held as a float just below 9.9, yet every cent is sent.
+            new[] { "Oppo", "pay(990, 600金币, 购买600金币)", "9.9" },
+            new[] { "Qihoo", "pay(990, 600金币, 购买600金币)", "9.9" },
+            new[] { "Samsung", "pay(990, 600金币)", "9.9" },
+            new[] { "Zhuoyi", "pay(990, 600金币, 购买600金币)", "9.9" },
         };
         foreach (string[] channel in channels)
         {
             StartOn(channel[0], "1,2,3,4,5,6,7");
-            Assert.False(Pay());
+            Assert.False(Pay(null, channel.Length > 2 ? channel[2] : "6"));
             Assert.Contains(channel[1], Output);
         }
     }

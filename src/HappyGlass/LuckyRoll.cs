@@ -170,9 +170,9 @@ namespace HappyGlass
                         FinishManager.countToShowLuckRoll_huawei = 0;
                         TJGsa.Event(new TJGsa.Param { id = "turn" });
                         rewardPanel.localEulerAngles = Vector3.zero;
-                        // Random.Range with floats can return 100 itself, which matches no slot
-                        // and leaves the wheel still while isPause is set false.
-                        var value = Random.Range(0f, 100f);
+                        // Random.Range with floats can return 100 itself, which would match no slot;
+                        // % 100 turns it into 0.
+                        var value = Random.Range(0f, 100f) % 100;
                         for (var i = 0; i < arr.Length - 1; i++)
                         {
                             Debug.Log($"------随机值{value}--次数{i}----");
@@ -212,7 +212,7 @@ namespace HappyGlass
                         // "turn_again_1".
                         TJGsa.Event(new TJGsa.Param { id = "turn_again_" + rotationTimes });
                         rewardPanel.localEulerAngles = Vector3.zero;
-                        var value = Random.Range(0f, 100f);
+                        var value = Random.Range(0f, 100f) % 100;
                         for (var i = 0; i < arr.Length - 1; i++)
                         {
                             Debug.Log($"------随机值{value}--次数{i}----");

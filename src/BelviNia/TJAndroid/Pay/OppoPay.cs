@@ -20,7 +20,7 @@ namespace BelviNia.TJAndroid.Pay
             mMoneyAmount = moneyAmount;
             mProductName = productName;
             mProduceDesc = produceDesc;
-            jo.Call("pay", (int)(float.Parse(moneyAmount) * 100),productName,produceDesc);
+            jo.Call("pay", Mathf.RoundToInt(float.Parse(moneyAmount) * 100),productName,produceDesc);
             this.payCallBack = payCallBack;
         }
 

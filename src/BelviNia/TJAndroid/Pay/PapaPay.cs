@@ -28,7 +28,7 @@ namespace BelviNia.TJAndroid.Pay
             mMoneyAmount = moneyAmount;
             mProductName = productName;
             mProduceDesc = produceDesc;
-            jo.Call("pay", float.Parse(moneyAmount).ToString("0.00"), productName, produceDesc);
+            jo.Call("pay", float.Parse(moneyAmount).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), productName, produceDesc);
             this.payCallBack = payCallBack;
         }
 

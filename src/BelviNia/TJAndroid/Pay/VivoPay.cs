@@ -32,7 +32,7 @@ namespace BelviNia.TJAndroid.Pay
 
         public override void Pay(string moneyAmount, string productName, string produceDesc, System.Action<bool> payCallBack)
         {
-            mMoneyAmount = float.Parse(moneyAmount).ToString("0.00");
+            mMoneyAmount = float.Parse(moneyAmount).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
             mProductName = productName;
             mProduceDesc = produceDesc;
             jo.Call("pay", mMoneyAmount, productName, produceDesc);

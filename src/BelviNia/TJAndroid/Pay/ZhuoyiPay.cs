@@ -17,7 +17,7 @@ namespace BelviNia.TJAndroid.Pay
             mMoneyAmount = moneyAmount;
             mProductName = productName;
             mProduceDesc = produceDesc;
-            jo.Call("pay", ((int)(float.Parse(moneyAmount) * 100)).ToString(), productName, produceDesc);
+            jo.Call("pay", UnityEngine.Mathf.RoundToInt(float.Parse(moneyAmount) * 100).ToString(), productName, produceDesc);
             this.payCallBack = payCallBack;
         }
     }
