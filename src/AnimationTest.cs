@@ -38,7 +38,7 @@ public class AnimationTest : MonoBehaviour {
 		}
 		if(Input.GetKeyDown(KeyCode.F))
 		{
-			GetComponent<Animation>().wrapMode = WrapMode.Once;
+			GetComponent<Animation>().wrapMode = WrapMode.Clamp;
 			GetComponent<Animation>().Play();
 		}
 		// Resets the default clip to time 0 and applies that pose with Sample before stopping, so

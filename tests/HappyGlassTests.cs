@@ -519,7 +519,7 @@ public class HappyGlassTests
         Do("key E");
         Assert.Equal(WrapMode.ClampForever, animation.wrapMode);
         Do("key F");
-        Assert.Equal(WrapMode.Once, animation.wrapMode);
+        Assert.Equal(WrapMode.Clamp, animation.wrapMode);
         animation["Idle"].time = 2;
         Do("key G");
         Assert.Equal(0f, animation["Idle"].time);

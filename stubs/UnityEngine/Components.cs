@@ -37,6 +37,7 @@ namespace UnityEngine
     {
         Default = 0,
         Once = 1,
+        Clamp = 1,
         ClampForever = 8
     }
 
