@@ -48,10 +48,10 @@ public class DailyPanel : MonoBehaviour
             dailyItems[i] = transform.Find("BG/Day").GetChild(i).GetComponent<DailyItem>();
         }
 
-        timerImageTrans[0] = transform.Find("BG/Time/3").GetComponent<Transform>();
-        timerImageTrans[1] = transform.Find("BG/Time/7").GetComponent<Transform>();
-        timerImageTrans[2] = transform.Find("BG/Time/15").GetComponent<Transform>();
-        timerImageTrans[3] = transform.Find("BG/Time/25").GetComponent<Transform>();
+        timerImageTrans[0] = transform.Find("BG/Time/3");
+        timerImageTrans[1] = transform.Find("BG/Time/7");
+        timerImageTrans[2] = transform.Find("BG/Time/15");
+        timerImageTrans[3] = transform.Find("BG/Time/25");
 
         backBtn = transform.Find("BG/BackBtn").GetComponent<Button>();
         okBtn = transform.Find("BG/OK").GetComponent<Button>();

@@ -156,7 +156,6 @@ public class ShopCoinPanel : MonoBehaviour
         videoBtn.transform.Find("FreeTimer").gameObject.SetActive(true);
         // The new total is pushed to every panel that shows coins before being saved.
         int coin = GameFacade.Instance.coinNum + coinnum;
-        int tempCoin = GameFacade.Instance.coinNum;
         GameFCD.shopPanel.UpdateCoins(coin);
         GameFCD.UpdateCoins(coin);
         GameFCD.passPanel.UpdateCoins(coin);

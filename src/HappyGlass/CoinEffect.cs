@@ -28,10 +28,9 @@ namespace HappyGlass
   /// </summary>
   private IEnumerator WaitForSecond()
   {
-   Transform[] array = coinSprites;
-   foreach (Transform transform in array)
+   foreach (Transform coinSprite in coinSprites)
    {
-    transform.localPosition = Vector3.zero;
+    coinSprite.localPosition = Vector3.zero;
    }
    for (int i = 0; i < coinSprites.Length; i++)
    {

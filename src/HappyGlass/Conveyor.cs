@@ -32,7 +32,7 @@ namespace HappyGlass
   /// </summary>
   private void OnCollisionStay2D(Collision2D collision)
   {
-   if (!(bool)collision.gameObject.GetComponent<Rigidbody2D>())
+   if (!collision.gameObject.GetComponent<Rigidbody2D>())
    {
     return;
    }

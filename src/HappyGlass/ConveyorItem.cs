@@ -13,13 +13,13 @@ namespace HappyGlass
   /// </summary>
   private void Update()
   {
-   if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
+   if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
    {
-    base.transform.Translate(Vector2.left * Time.deltaTime * speed, Space.Self);
+    transform.Translate(Vector2.left * Time.deltaTime * speed, Space.Self);
    }
-   else if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
+   else if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
    {
-    base.transform.Translate(Vector2.right * Time.deltaTime * speed, Space.Self);
+    transform.Translate(Vector2.right * Time.deltaTime * speed, Space.Self);
    }
   }
   /// <summary>
@@ -30,19 +30,19 @@ namespace HappyGlass
   {
    if (collision.gameObject.layer == LayerMask.NameToLayer("Edge"))
    {
-    if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
+    if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
     {
-     GameObject gameObject = Object.Instantiate(linePrefab, base.transform.parent);
+     GameObject gameObject = Object.Instantiate(linePrefab, transform.parent);
      gameObject.transform.position = rightEdge.transform.position;
      gameObject.SetActive(true);
     }
-    else if (base.transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
+    else if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
     {
-     GameObject gameObject2 = Object.Instantiate(linePrefab, base.transform.parent);
+     GameObject gameObject2 = Object.Instantiate(linePrefab, transform.parent);
      gameObject2.transform.position = leftEdge.transform.position;
      gameObject2.SetActive(true);
     }
-    Object.Destroy(base.gameObject);
+    Object.Destroy(gameObject);
    }
   }
  }

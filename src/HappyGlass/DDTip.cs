@@ -10,16 +10,16 @@ namespace HappyGlass
   private void Awake()
   {
    GetComponent<CanvasGroup>().alpha = 0f;
-   base.transform.localScale = Vector3.zero;
+   transform.localScale = Vector3.zero;
   }
   public void ShowTip()
   {
    GetComponent<CanvasGroup>().DOFade(1f, 0.5f);
-   base.transform.DOScale(Vector3.one, 0.5f);
+   transform.DOScale(Vector3.one, 0.5f);
   }
   public void Close()
   {
-   base.transform.localScale = Vector3.zero;
+   transform.localScale = Vector3.zero;
    GetComponent<CanvasGroup>().alpha = 0f;
   }
  }

@@ -8,7 +8,7 @@ namespace HappyGlass
   private void Start()
   {
    // Moved 0.1 back on z. The trigger collider reports overlaps without blocking.
-   base.transform.localPosition += Vector3.forward * 0.1f;
+   transform.localPosition += Vector3.forward * 0.1f;
    spriteRenderer = GetComponent<SpriteRenderer>();
    spriteRenderer.color = new Color(1f, 1f, 1f, 0.5f);
    boxCollider = GetComponent<BoxCollider2D>();

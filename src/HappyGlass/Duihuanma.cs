@@ -103,7 +103,6 @@ namespace HappyGlass
                 isGet = false;
                 FadeManager.Instance.JumpScene("Start", 0.5f);
             }
-            TJAds.Param param = new TJAds.Param();
             TJAds.ShowNormal();
         }
         public void ExchangeGift()

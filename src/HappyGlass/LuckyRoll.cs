@@ -74,7 +74,7 @@ namespace HappyGlass
 
             // Rotates relative to the current angle, which is why both spin paths reset
             // localEulerAngles to zero first.
-            rewardPanel.DOBlendableLocalRotateBy(Vector3.forward * endValue, 6, RotateMode.WorldAxisAdd).SetEase(Ease.OutCubic).OnComplete((delegate
+            rewardPanel.DOBlendableLocalRotateBy(Vector3.forward * endValue, 6, RotateMode.WorldAxisAdd).SetEase(Ease.OutCubic).OnComplete(delegate
             {
                 isPause = true;
                 rotationTimes++;
@@ -96,7 +96,7 @@ namespace HappyGlass
                     //领取第三次幸运转盘时统计事件
                     TJGsa.Event(new TJGsa.Param { id = "zd3" });
                 }
-            }));
+            });
         }
 
         private IEnumerator ShowGetRewardPanel(int index)
@@ -162,8 +162,8 @@ namespace HappyGlass
             {
                 var param = new TJAds.Param();
                 //发放奖励回调
-                param.cbi.Add(TJ.DevKit.EventType.发放奖励, new System.Action(
-                    (delegate
+                param.cbi.Add(TJ.DevKit.EventType.发放奖励,
+                    delegate
                     {
                         hasClickLuckRoll = true;
 
@@ -186,10 +186,10 @@ namespace HappyGlass
                         // Set after the tween starts; the tween's completion callback sets it back
                         // to true.
                         isPause = false;
-                    })));
+                    });
 
                 //没有广告提示
-                param.cbi.Add(TJ.DevKit.EventType.没有广告, new System.Action(delegate { TJSDKBase.Instance.ShowToast("暂无广告"); }));
+                param.cbi.Add(TJ.DevKit.EventType.没有广告, delegate { TJSDKBase.Instance.ShowToast("暂无广告"); });
                 TJAds.ShowReward(param);
 
                 TGAnalyzeEventHelp.AnalyzeEvent("KXfree");
@@ -205,8 +205,8 @@ namespace HappyGlass
             {
                 var param = new TJAds.Param();
                 //发放奖励回调
-                param.cbi.Add(TJ.DevKit.EventType.发放奖励, new System.Action(
-                    (delegate
+                param.cbi.Add(TJ.DevKit.EventType.发放奖励,
+                    delegate
                     {
                         // The event id carries the number of spins already done, such as
                         // "turn_again_1".
@@ -224,10 +224,10 @@ namespace HappyGlass
                             }
                         }
                         isPause = false;
-                    })));
+                    });
 
                 //没有广告提示
-                param.cbi.Add(TJ.DevKit.EventType.没有广告, new System.Action(delegate { TJSDKBase.Instance.ShowToast("暂无广告"); }));
+                param.cbi.Add(TJ.DevKit.EventType.没有广告, delegate { TJSDKBase.Instance.ShowToast("暂无广告"); });
                 TJAds.ShowReward(param);
             }
         }
