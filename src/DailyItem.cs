@@ -14,7 +14,7 @@ public class DailyItem : MonoBehaviour
     private bool isCanInp;  //能否领取
     private Button okButton;
     private GameFacade gameFcd;
-    private Text coinTe; //主界面分数文本；
+    private Text coinTxt; //主界面分数文本；
     public GameFacade GameFCD
     {
         get
@@ -47,7 +47,7 @@ public class DailyItem : MonoBehaviour
         okButton.onClick.AddListener(OkBtnClick);
 
         dayNum = dayIndex;
-        coinTe = GameFCD.mainPanel.coinTxt;
+        coinTxt = GameFCD.mainPanel.coinTxt;
         //不能领取 显示蒙版
         if (isGeted)
         {
@@ -133,9 +133,9 @@ public class DailyItem : MonoBehaviour
         int coin = GameFacade.Instance.coinNum + num;
         int tempCoin = GameFacade.Instance.coinNum;
         DOTween.To(()=>tempCoin,x=> tempCoin = x,coin,1).OnUpdate(()=> {
-            coinTe.text= tempCoin.ToString();
+            coinTxt.text= tempCoin.ToString();
         }).OnComplete(()=> {
-            coinTe.text = coin.ToString();
+            coinTxt.text = coin.ToString();
         });
         // The stored total is set at once while the text counts up over one second, so the saved
         // value never lags the animation.

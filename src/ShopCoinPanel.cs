@@ -97,8 +97,8 @@ public class ShopCoinPanel : MonoBehaviour
         
         // The cooldown starts and is saved before the ad plays, so it runs even if the ad fails or
         // is closed early.
-        freeCoinDateTime = System.DateTime.Now;
-        targetCoinDateTime = System.DateTime.Now.AddMinutes(1);
+        freeCoinDateTime = DateTime.Now;
+        targetCoinDateTime = DateTime.Now.AddMinutes(1);
         string year = targetCoinDateTime.Year.ToString();
         string month = targetCoinDateTime.Month.ToString();
         string day = targetCoinDateTime.Day.ToString();
@@ -107,8 +107,8 @@ public class ShopCoinPanel : MonoBehaviour
         string second = targetCoinDateTime.Second.ToString();
         PlayerPrefs.SetString("FreeCoinTime", year + "-" + month + "-" + day + "-" + hour + "-" + minute + "-" + second);
         PlayerPrefs.Save();
-        System.TimeSpan nowDateTime = targetCoinDateTime - System.DateTime.Now;
-        hasTime = (float)nowDateTime.TotalSeconds;
+        TimeSpan dateDiff = targetCoinDateTime - DateTime.Now;
+        hasTime = (float)dateDiff.TotalSeconds;
         isTimer = true;
 
         // With ads off, or in the Windows editor, the coins are given at once without a video.
@@ -169,8 +169,8 @@ public class ShopCoinPanel : MonoBehaviour
         if (DateTime.Now.CompareTo(targetCoinDateTime) < 0)
         {
             isTimer = true;
-            System.TimeSpan nowDateTime = targetCoinDateTime - System.DateTime.Now;
-            hasTime = (float)nowDateTime.TotalSeconds;
+            TimeSpan dateDiff = targetCoinDateTime - DateTime.Now;
+            hasTime = (float)dateDiff.TotalSeconds;
             int minute = (int)(hasTime / 60);
             int second = (int)(hasTime % 60);
             freeTimerTxt.text = string.Format("{0:d2}:{1:d2}", minute, second);

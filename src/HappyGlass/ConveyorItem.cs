@@ -32,15 +32,15 @@ namespace HappyGlass
    {
     if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Left)
     {
-     GameObject gameObject = Object.Instantiate(linePrefab, transform.parent);
-     gameObject.transform.position = rightEdge.transform.position;
-     gameObject.SetActive(true);
+     GameObject line = Object.Instantiate(linePrefab, transform.parent);
+     line.transform.position = rightEdge.transform.position;
+     line.SetActive(true);
     }
     else if (transform.parent.GetComponent<Conveyor>().dir == Conveyor.Direction.Right)
     {
-     GameObject gameObject2 = Object.Instantiate(linePrefab, transform.parent);
-     gameObject2.transform.position = leftEdge.transform.position;
-     gameObject2.SetActive(true);
+     GameObject line = Object.Instantiate(linePrefab, transform.parent);
+     line.transform.position = leftEdge.transform.position;
+     line.SetActive(true);
     }
     Object.Destroy(gameObject);
    }

@@ -18,7 +18,7 @@ namespace HappyGlass
         public GameObject panel;
 
         //记录各个奖池金币出现的概率
-        private float[] arr = { 0, 30, 45, 49, 50, 75, 85, 100 };
+        private float[] probabilityArr = { 0, 30, 45, 49, 50, 75, 85, 100 };
         /// <summary>
         /// Indexed in step with rewardTypeArr and stringArr; type 1 is coins and type 2 is hints.
         /// </summary>
@@ -173,11 +173,11 @@ namespace HappyGlass
                         // Random.Range with floats can return 100 itself, which would match no slot;
                         // % 100 turns it into 0.
                         var value = Random.Range(0f, 100f) % 100;
-                        for (var i = 0; i < arr.Length - 1; i++)
+                        for (var i = 0; i < probabilityArr.Length - 1; i++)
                         {
                             Debug.Log($"------随机值{value}--次数{i}----");
 
-                            if (value >= arr[i] && value < arr[i + 1])
+                            if (value >= probabilityArr[i] && value < probabilityArr[i + 1])
                             {
                                 RotateToValue(i);
                                 Debug.Log($"------旋转次数{i}------");
@@ -213,11 +213,11 @@ namespace HappyGlass
                         TJGsa.Event(new TJGsa.Param { id = "turn_again_" + rotationTimes });
                         rewardPanel.localEulerAngles = Vector3.zero;
                         var value = Random.Range(0f, 100f) % 100;
-                        for (var i = 0; i < arr.Length - 1; i++)
+                        for (var i = 0; i < probabilityArr.Length - 1; i++)
                         {
                             Debug.Log($"------随机值{value}--次数{i}----");
 
-                            if (value >= arr[i] && value < arr[i + 1])
+                            if (value >= probabilityArr[i] && value < probabilityArr[i + 1])
                             {
                                 RotateToValue(i);
                                 Debug.Log($"------旋转次数{i}------");
