@@ -42,7 +42,7 @@ public class DailyPanel : MonoBehaviour
     private void Awake()
     {
         instance = this;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < dailyItems.Length; i++)
         {
             // Expects seven children under "BG/Day" in day order; child i is day i+1.
             dailyItems[i] = transform.Find("BG/Day").GetChild(i).GetComponent<DailyItem>();
