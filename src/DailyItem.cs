@@ -73,7 +73,8 @@ public class DailyItem : MonoBehaviour
 
     private void OkBtnClick()
     {
-        //点击领取 (today may already be claimed through the panel's buttons)
+        //点击领取
+        // Today may already be claimed through the panel's buttons.
         if (!isCanInp || PlayerPrefs.GetString("DailyPanel") == "false")
             return;
         Debug.Log("第几天 : " + dayNum);
